@@ -66,6 +66,7 @@ public class Core : MonoBehaviour
         StaticUserData.best_score_total = Mathf.Max(StaticUserData.best_score_classic, StaticUserData.best_score_barkbeetle);
         StaticUserData.rotation = SaveManager.GetInstance().SM_getRotations();
         UpdateMenuScoreGUI();
+        URLController.GetInstance().Init();
     }
 
     void Update()
@@ -127,6 +128,7 @@ public class Core : MonoBehaviour
             title = "Мой рекорд";
             message = "Мой рекорд в 'Magic Block Puzzle' " + StaticUserData.best_score_total;
         }
+        ShareSheet.Share(title, message);
     }
 
     // просмотр рекламы с вознаграждением
@@ -280,6 +282,7 @@ public class Core : MonoBehaviour
         else
         {
             StaticUserData.score = SaveManager.GetInstance().SM_getReservScore(selected_game_modes);
+            Generator.GetInstance().count_figure_candidate = 0;
             Generator.GetInstance().GenerateReservMap(mapReserv);
             Generator.GetInstance().GenerateReservFigure(figureReserv);
         }
@@ -381,6 +384,7 @@ public class Core : MonoBehaviour
 
         Menu_panel.gameObject.SetActive(true);                // включаем меню
         Play_panel.gameObject.SetActive(false);               // выключаем панель игры
+        GameOver_panel.gameObject.SetActive(false);           // выключаем экран конца игры
 
         UpdateMenuScoreGUI();
 

@@ -511,7 +511,7 @@ public class Generator : MonoBehaviour
     /// (y index) and y walks the columns. The anchor cell must be empty, and each FigurePos is an
     /// offset from it that must stay inside 10x14 and land on a non-busy node.
     /// </summary>
-    private bool IsVerifyFigure(List<FigurePos> _listPosFigureElements)
+    public bool IsVerifyFigure(List<FigurePos> _listPosFigureElements)
     {
         bool someNotBusy = true;
         for (int x = 0; x < maxMapSizeY; x ++)

@@ -39,6 +39,8 @@ public class URLController : MonoBehaviour {
 	}
 
 	public void Init() {
+		StartCoroutine (LoadTeamName ());
+		StartCoroutine (LoadInstruction ());
 	}
 
 	private IEnumerator LoadTeamName(){
