@@ -209,6 +209,7 @@ public class Scene
         menu.listButtons.Add(Button(menu.gameObject, "play", core.GameMode_btn));
         menu.listButtons.Add(Button(menu.gameObject, "store", core.StoreOpen));
         menu.listButtons.Add(Button(menu.gameObject, "removead", core.RemoveAd_btn));
+        menu.listButtons.Add(Button(menu.gameObject, "ad", core.Rating_btn));
         menu.listButtons.Add(Button(menu.gameObject, "like", core.Like_btn));
         menu.listButtons.Add(Button(menu.gameObject, "more", core.MoreGame_btn));
         menu.listButtons.Add(Button(menu.gameObject, "share", core.SocialShare_btn));
@@ -257,7 +258,6 @@ public class Scene
             int count = pack.bayRotate;
             Button(store.gameObject, "buy " + count, () => core.StoreBuy(count));
         }
-        Button(store.gameObject, "ad", core.Rating_btn);
         store.listGhostElements.Add(Button(store.gameObject, "removead", core.RemoveAd_btn));
         Button(store.gameObject, "close", core.StoreClose);
 
@@ -265,12 +265,13 @@ public class Scene
         core.sp_fader.color = new Color(0f, 0f, 0f, 0f);
     }
 
-    // Presses the first button of that name that is on screen: pointer down, click, pointer up.
+    // Presses the button of that name on the topmost open panel: pointer down, click, pointer up.
     public bool Press(string name)
     {
+        string top = ActivePanels()[ActivePanels().Count - 1];
         foreach (KeyValuePair<GameObject, Action> b in buttons)
         {
-            if (b.Key.name != name || !b.Key.activeInHierarchy) continue;
+            if (b.Key.name != name || !b.Key.activeInHierarchy || b.Key.transform.parent.gameObject.name != top) continue;
             foreach (IPointerDownHandler h in b.Key.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
             b.Value();
             foreach (IPointerUpHandler h in b.Key.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
@@ -295,7 +296,8 @@ public class Scene
     public List<string> ActivePanels()
     {
         List<string> result = new List<string>();
-        foreach (MonoBehaviour p in new MonoBehaviour[] { core.Menu_panel, core.ModeGame_panel, core.Play_panel, core.GameOver_panel, core.Rotate_panel, core.Store_panel })
+        // Bottom to top: each later panel lies over the earlier ones.
+        foreach (MonoBehaviour p in new MonoBehaviour[] { core.Menu_panel, core.Play_panel, core.ModeGame_panel, core.GameOver_panel, core.Rotate_panel, core.Store_panel })
         {
             if (p.gameObject.activeInHierarchy) result.Add(p.gameObject.name);
         }

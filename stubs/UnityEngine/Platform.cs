@@ -186,12 +186,12 @@ namespace UnityEngine
     {
         public static string identifier = "com.example.blockpuzzle";
 
-        // Follows the current culture.
+        // Follows the current (UI) culture.
         public static SystemLanguage systemLanguage
         {
             get
             {
-                switch (CultureInfo.CurrentCulture.TwoLetterISOLanguageName)
+                switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
                 {
                     case "ru": return SystemLanguage.Russian;
                     case "be": return SystemLanguage.Belarusian;
