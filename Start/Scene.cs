@@ -132,7 +132,7 @@ public class Scene
         SortLayerText sort = Add<SortLayerText>(popup);
         sort.sortingLayerName = "UI";
         sort.sortingOrder = 10;
-        Add<ArrowAlphaEffect>(popup).moveCurveA = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(2f, 1f), new Keyframe(3f, 0f));
+        Add<ArrowAlphaEffect>(popup).moveCurveA = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(12f, 1f), new Keyframe(13.5f, 0f));
         generator.scoreTextMeshObject = popup;
 
         generator.effect_lampBonus_shleif = Effect("LampTrail");

@@ -43,6 +43,14 @@ public class GoogleAdMobManager : MonoBehaviour
         RequestRewardBasedVideo();
     }
 
+    private void OnDestroy()
+    {
+        // RewardBasedVideoAd is one for the whole app: a new scene subscribes again
+        if (rewardBasedVideo == null) return;
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+    }
+
     // показать баннер внизу экрана
     public void BannerShow()
     {

@@ -29,8 +29,7 @@ namespace UnityEngine
         // Forgets the scene and reloads PlayerPrefs from their file, as a restart of the app would.
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear();
+            foreach (GameObject go in objects.ToArray()) Destroy(go);
             coroutines.Clear();
             invokes.Clear();
             log.Clear();
@@ -224,6 +223,10 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToArray()) Destroy(child.gameObject);
+                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                {
+                    if (mb.awoken) Call(mb, "OnDestroy");
+                }
                 if (go.transform.parentValue != null) go.transform.parentValue.children.Remove(go.transform);
                 foreach (Component c in go.components) c.destroyed = true;
                 objects.Remove(go);
