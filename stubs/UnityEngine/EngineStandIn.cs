@@ -91,6 +91,8 @@ namespace UnityEngine
                 if (IsLive(mb)) Call(mb, "Update");
             }
 
+            // A download takes real time: frames keep pace with the clock while one is pending.
+            if (coroutines.Exists(c => c.www != null && !c.www.isDone)) System.Threading.Thread.Sleep((int)(Time.deltaTime * 1000f));
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!coroutines.Contains(c)) continue;
