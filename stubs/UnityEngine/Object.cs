@@ -216,23 +216,12 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentValue; }
-            set { SetParent(value); }
         }
 
         public Vector3 position
         {
             get { return parentValue == null ? localPosition : parentValue.position + localPosition; }
             set { localPosition = parentValue == null ? value : value - parentValue.position; }
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         // Keeps the world position, as Unity does by default.
