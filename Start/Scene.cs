@@ -268,7 +268,8 @@ public class Scene
     // Presses the button of that name on the topmost open panel: pointer down, click, pointer up.
     public bool Press(string name)
     {
-        string top = ActivePanels()[ActivePanels().Count - 1];
+        List<string> panels = ActivePanels();
+        string top = panels[panels.Count - 1];
         foreach (KeyValuePair<GameObject, Action> b in buttons)
         {
             if (b.Key.name != name || !b.Key.activeInHierarchy || b.Key.transform.parent.gameObject.name != top) continue;

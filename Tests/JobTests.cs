@@ -130,15 +130,21 @@ public class JobTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Rotations"));
     }
 
+    // Fills the board but (0, 4), (0, 5), (2, 4), (2, 5) and puts a dot on (2, 4), with the other
+    // piece left in the tray; no line is completed.
+    string PutDotLeavingFourCells(FigureForm other)
+    {
+        FillBut((0, 4), (0, 5), (2, 4), (2, 5));
+        Offer(FigureForm.DOT, other, FigureForm.NONE);
+        return Run("put L 2 4");
+    }
+
     [Fact]
     public void OnlyATurnWouldHelpWithNoneLeftOpensRotationsPanel()
     {
         Run("play");
         Run("classic");
-        FillBut((0, 4), (0, 5), (2, 4), (2, 5));
-        Offer(FigureForm.DOT, FigureForm.LINE_2_HORISONTAL, FigureForm.NONE);
-
-        Assert.Contains("panels: Play, Rotation", Run("put L 2 4"));
+        Assert.Contains("panels: Play, Rotation", PutDotLeavingFourCells(FigureForm.LINE_2_HORISONTAL));
         Assert.Equal(string.Join("^", Enumerable.Range(0, 140).Select(i => (int)Cell(i % 10, i / 10).colorNode)), PlayerPrefs.GetString("MapReserv_0"));
     }
 
@@ -147,19 +153,14 @@ public class JobTests : GameTest
     {
         Run("play");
         Run("classic");
-        FillBut((0, 4), (0, 5), (2, 4), (2, 5));
-        Offer(FigureForm.DOT, FigureForm.CUBE_2x2, FigureForm.NONE);
-
-        string screen = Run("put L 2 4");
+        string screen = PutDotLeavingFourCells(FigureForm.CUBE_2x2);
         Assert.Contains("panels: Play, GameOver", screen);
         Assert.Contains("sound: gameover", screen);
         Assert.Contains("panels: Play\n", Run("retry"));
         Assert.DoesNotContain(Enumerable.Range(0, 140), i => Cell(i % 10, i / 10).isBusy);
         Assert.Equal(0, StaticUserData.score);
 
-        FillBut((0, 4), (0, 5), (2, 4), (2, 5));
-        Offer(FigureForm.DOT, FigureForm.CUBE_2x2, FigureForm.NONE);
-        Run("put L 2 4");
+        PutDotLeavingFourCells(FigureForm.CUBE_2x2);
         Assert.Contains("panels: Menu\n", Run("menu"));
 
         // The next game takes drags again.

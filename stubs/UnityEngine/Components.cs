@@ -65,10 +65,7 @@ namespace UnityEngine
 
         internal bool Contains(Vector3 p)
         {
-            Vector3 c = transform.position + (Vector3)offset;
-            float hw = size.x * transform.localScale.x / 2f;
-            float hh = size.y * transform.localScale.y / 2f;
-            return p.x >= c.x - hw && p.x <= c.x + hw && p.y >= c.y - hh && p.y <= c.y + hh;
+            return Entry(p, new Vector2(0f, -1f)) == 0f;
         }
 
         // Distance along a straight down or up ray at which it enters the box; 0 when the ray starts inside.
