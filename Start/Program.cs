@@ -19,13 +19,13 @@ public static class Program
         Console.WriteLine(Help);
         Console.Write(Execute(scene, "wait 1"));
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
             if (line.Trim().Length == 0) continue;
             Console.WriteLine("> " + line.Trim());
             Console.Write(Execute(scene, line));
         }
-        // Unity writes PlayerPrefs when the app quits.
+        // The app ends when the game asks to quit or input ends; Unity writes PlayerPrefs then.
         PlayerPrefs.Save();
     }
 

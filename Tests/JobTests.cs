@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using Enums;
 using UnityEngine;
@@ -62,10 +63,15 @@ public class JobTests : GameTest
         string board = Run("put L 0 0").Split("tray")[0];
         Run("menu");
         Run("play");
+        Run("barkbeetle");
+        Run("menu");
+        Run("play");
         Assert.Equal(board, Run("classic").Split("tray")[0]);
         Assert.Equal(2, scene.generator.count_figure_candidate);
+        Assert.Equal(FigureForm.NONE, scene.groups[0].current);
 
         Run("menu");
+        Assert.StartsWith("0^", SaveManager.GetInstance().SM_getFigureReserv(ModeGame.CLASSIC));
         Restart();
         Run("play");
         Assert.Equal(board, Run("classic").Split("tray")[0]);
@@ -258,12 +264,35 @@ public class JobTests : GameTest
         Assert.Equal("Мой рекорд", ShareSheet.title);
         Run("share");
         Assert.Equal("My best score", ShareSheet.title);
+
+        Run("play");
+        Run("classic");
+        Offer(FigureForm.CUBE_2x2, FigureForm.DOT, FigureForm.DOT);
+        Run("put L 8 0");
+        Run("menu");
+        Run("share");
+        Assert.EndsWith(" 4", ShareSheet.message);
     }
 
     [Fact]
     public void BackInMenuLeavesTheApp()
     {
-        Assert.Contains("  quit", Run("back"));
+        TextReader stdin = System.Console.In;
+        TextWriter stdout = System.Console.Out;
+        StringWriter output = new StringWriter();
+        System.Console.SetIn(new StringReader("back\nplay\n"));
+        System.Console.SetOut(output);
+        try
+        {
+            Program.Main(new string[0]);
+        }
+        finally
+        {
+            System.Console.SetIn(stdin);
+            System.Console.SetOut(stdout);
+        }
+        Assert.Contains("  quit", output.ToString());
+        Assert.DoesNotContain("> play", output.ToString());
     }
 
     [Fact]

@@ -530,7 +530,8 @@ public class Core : MonoBehaviour
     public void UpdateMenuScoreGUI()
     {
 
-        mn_best_score_txt.text = "BEST SCORE: " + Mathf.Max(StaticUserData.best_score_classic, StaticUserData.best_score_barkbeetle);
+        StaticUserData.best_score_total = Mathf.Max(StaticUserData.best_score_classic, StaticUserData.best_score_barkbeetle);
+        mn_best_score_txt.text = "BEST SCORE: " + StaticUserData.best_score_total;
     }
 
 

@@ -476,6 +476,8 @@ public class FigureGroup : MonoBehaviour
         isMouseDown = false;
         isMagnite = false;
         start_element_magnite = null;
+        nextRotateForm = Enums.FigureForm.NONE;
+        current = Enums.FigureForm.NONE;
         listInWorks.Clear();
         listPosFigureElements.Clear();
         listCompleteRows.Clear();

@@ -41,6 +41,7 @@ namespace UnityEngine
             Input.keysDown.Clear();
             Input.keysNextFrame.Clear();
             AudioListener.volume = 1f;
+            Application.quitRequested = false;
             PlayerPrefs.Load();
         }
 

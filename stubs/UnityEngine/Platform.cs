@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's platform services: Time, Input, PlayerPrefs (kept in a file),
 // Resources (text files shipped beside the build), WWW (a real HTTP GET), Application, Debug and
-// the inspector attributes. Application.OpenURL and Quit keep what they were asked in the log.
+// the inspector attributes. Application.OpenURL and Quit keep what they were asked in the log;
+// Quit also keeps that the app was asked to quit, so the host can end.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -184,6 +185,7 @@ namespace UnityEngine
     public static class Application
     {
         public static string identifier = "com.example.blockpuzzle";
+        public static bool quitRequested;
 
         // Follows the current (UI) culture.
         public static SystemLanguage systemLanguage
@@ -209,6 +211,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Debug.Log("quit");
+            quitRequested = true;
         }
     }
 
