@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api): loads at once; Show records a
-// line with Debug.Log, then raises OnAdOpening and OnAdClosed. One use per load, as the plugin.
+// line with Debug.Log, then raises OnAdClosed. One use per load, as the plugin.
 using System;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ namespace GoogleMobileAds.Api
 {
     public class InterstitialAd
     {
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
         bool loaded = false;
@@ -36,10 +35,6 @@ namespace GoogleMobileAds.Api
 
             loaded = false;
             Debug.Log("ad: interstitial shown");
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
             if (OnAdClosed != null)
             {
                 OnAdClosed(this, EventArgs.Empty);
