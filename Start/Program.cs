@@ -11,9 +11,6 @@ public static class Program
 
     public static void Main(string[] args)
     {
-        // As the engine does, scripts parse numbers in the invariant culture; the device's
-        // language stays in the UI culture.
-        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         EngineStandIn.Reset();
         Scene scene = Scene.Build();
         Console.WriteLine(Help);

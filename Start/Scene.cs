@@ -209,7 +209,6 @@ public class Scene
         menu.listButtons.Add(Button(menu.gameObject, "play", core.GameMode_btn));
         menu.listButtons.Add(Button(menu.gameObject, "store", core.StoreOpen));
         menu.listButtons.Add(Button(menu.gameObject, "removead", core.RemoveAd_btn));
-        menu.listButtons.Add(Button(menu.gameObject, "ad", core.Rating_btn));
         menu.listButtons.Add(Button(menu.gameObject, "like", core.Like_btn));
         menu.listButtons.Add(Button(menu.gameObject, "more", core.MoreGame_btn));
         menu.listButtons.Add(Button(menu.gameObject, "share", core.SocialShare_btn));
@@ -259,6 +258,7 @@ public class Scene
             Button(store.gameObject, "buy " + count, () => core.StoreBuy(count));
         }
         store.listGhostElements.Add(Button(store.gameObject, "removead", core.RemoveAd_btn));
+        Button(store.gameObject, "ad", core.Rating_btn);
         Button(store.gameObject, "close", core.StoreClose);
 
         core.sp_fader = Add<Image>(UI(canvas, "Fader"));

@@ -53,6 +53,10 @@ public class JobTests : GameTest
         Assert.InRange(stones, 20, 80);
         Assert.True(shadow);
         Assert.All(scene.groups, g => Assert.NotEqual(FigureForm.NONE, g.current));
+
+        // A new map over the old nodes starts with no busy cells.
+        scene.generator.GenerateMap(ModeGame.CLASSIC);
+        Assert.DoesNotContain(Enumerable.Range(0, 140), i => Cell(i % 10, i / 10).isBusy || Cell(i % 10, i / 10).isLock);
     }
 
     [Fact]
@@ -152,6 +156,15 @@ public class JobTests : GameTest
         Run("classic");
         Assert.Contains("panels: Play, Rotation", PutDotLeavingFourCells(FigureForm.LINE_2_HORISONTAL));
         Assert.Equal(string.Join("^", Enumerable.Range(0, 140).Select(i => (int)Cell(i % 10, i / 10).colorNode)), PlayerPrefs.GetString("MapReserv_0"));
+
+        // The rewarded ad in the store opened from the panel brings the panel back.
+        Run("store");
+        Assert.Contains("panels: Play, Rotation\n", Run("ad"));
+
+        // Unlimited rotations never run out.
+        Run("close");
+        StaticUserData.rotation = -1;
+        Assert.Contains("panels: Play\n", PutDotLeavingFourCells(FigureForm.LINE_2_HORISONTAL));
     }
 
     [Fact]
@@ -201,6 +214,9 @@ public class JobTests : GameTest
         Assert.Equal(-1, PlayerPrefs.GetInt("Rotations"));
         scene.core.StoreBuySuccess("unknown");
         Assert.Equal(-1, StaticUserData.rotation);
+        Run("store");
+        Run("buy 10");
+        Assert.Equal(-1, StaticUserData.rotation);
     }
 
     [Fact]
@@ -218,10 +234,17 @@ public class JobTests : GameTest
     [Fact]
     public void RewardedAdGivesTwoSavedRotations()
     {
-        Run("ad");
+        Run("store");
+        Assert.Contains("panels: Menu\n", Run("ad"));
+        Assert.True(scene.core.Menu_panel.listButtons[0].activeSelf);
         Assert.Equal(2, StaticUserData.rotation);
         Restart();
         Assert.Equal(2, StaticUserData.rotation);
+
+        StaticUserData.rotation = -1;
+        Run("store");
+        Run("ad");
+        Assert.Equal(-1, PlayerPrefs.GetInt("Rotations"));
     }
 
     [Fact]
@@ -244,6 +267,10 @@ public class JobTests : GameTest
         Assert.Equal("sound_off", scene.soundButton.spr.sprite.name);
         Run("sound");
         Assert.Equal("sound_on", scene.soundButton.spr.sprite.name);
+
+        scene.soundButton.Switch();
+        Restart();
+        Assert.Equal("sound_off", scene.soundButton.spr.sprite.name);
     }
 
     [Fact]

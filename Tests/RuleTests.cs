@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Enums;
 using Xunit;
 
@@ -88,5 +89,18 @@ public class RuleTests : GameTest
             }
             Assert.Equal(f.Key, form);
         }
+
+        // The resource's numbers read the same where the device writes a decimal comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Restart();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(-0.13f, scene.generator.mapFigures[FigureForm.CUBE_2x2].position2D.x);
     }
 }

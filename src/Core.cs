@@ -447,10 +447,9 @@ public class Core : MonoBehaviour
         // rotations to -1, which means unlimited.
         int buyRotations = Pay_getRotationsById(_p_id);
 
-        if (buyRotations > 0)
+        if (buyRotations > 0 && StaticUserData.rotation > -1)
         {
-            // Added only to the count stored in StaticUserData. If the count is already -1, a
-            // positive purchase yields a finite number.
+            // Added only to the count stored in StaticUserData. A count of -1 (unlimited) stays.
             StaticUserData.rotation += buyRotations;
         }
         else if(buyRotations == -1)
@@ -474,11 +473,14 @@ public class Core : MonoBehaviour
     public void RewardAdsSuccess()
     {
         // просмотрев рекламу получается 2 вращения
-        StaticUserData.rotation += 2;
+        if (StaticUserData.rotation > -1)
+        {
+            StaticUserData.rotation += 2;
+        }
         SaveManager.GetInstance().SM_setRotations(StaticUserData.rotation);
         UpdateRotationGUI();
 
-        Store_panel.gameObject.SetActive(false);
+        StoreClose();
     }
 
     // отсутствие вращений

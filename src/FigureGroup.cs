@@ -294,10 +294,14 @@ public class FigureGroup : MonoBehaviour
         if (listInWorks.Count == 9)
         {
             // The five steps pop indices {0},{1,3},{2,4,6},{5,7},{8}. Read as a 3×3 row-major
-            // block, each step is one anti-diagonal. The run takes 5×0.06 s, plus 0.3 s.
+            // block, each step is one anti-diagonal, and its cells get the put-in effect. The run
+            // takes 5×0.06 s, plus 0.3 s.
             for (int i = 0; i < 5; i++)
             {
-                Instantiate(Generator.GetInstance().effect_putin_expl, new Vector3(listInWorks[i].transform.position.x, listInWorks[i].transform.position.y, 0), Quaternion.identity);
+                for (int k = 0; k < 9; k++)
+                {
+                    if (k / 3 + k % 3 == i) Instantiate(Generator.GetInstance().effect_putin_expl, new Vector3(listInWorks[k].transform.position.x, listInWorks[k].transform.position.y, 0), Quaternion.identity);
+                }
 
                 switch (i)
                 {
@@ -441,7 +445,9 @@ public class FigureGroup : MonoBehaviour
             if (coeff_scale == 0.7f) listInWorks[i].GetComponent<SpriteRenderer>().sprite = GraphicsResources.GetInstance().GetSpriteByColor(currentColorNode);
             else listInWorks[i].GetComponent<SpriteRenderer>().sprite = GraphicsResources.GetInstance().GetSmallSpriteByColor(currentColorNode);
 
-            listInWorks[i].localPosition = new Vector3(listPosFigureElements[i].x * coeff_pos, listPosFigureElements[i].y * coeff_pos, 0f);
+            // The tray layout adds the variant's position2D, as Build does; the drag layout does not.
+            Vector2 offset = coeff_scale == 0.7f ? new Vector2(0f, 0f) : currentFigureStruct.position2D;
+            listInWorks[i].localPosition = new Vector3(listPosFigureElements[i].x * coeff_pos + offset.x, listPosFigureElements[i].y * coeff_pos + offset.y, 0f);
             listInWorks[i].localScale = new Vector3(coeff_scale, coeff_scale, coeff_scale);
 
             listInitPosInWorks.Add(listInWorks[i].localPosition);

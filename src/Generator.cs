@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Enums;
 using UnityEngine;
 
@@ -79,6 +80,8 @@ public class Generator : MonoBehaviour
                 }
                 node_comp.map_pos_x = j;
                 node_comp.map_pos_y = i;
+                node_comp.isLock = false;
+                node_comp.isBusy = false;
                 if (_mode == ModeGame.BARK_BEETLE)
                 {
                     // Range(0, 3) gives 0, 1 or 2, so about one cell in three becomes a stone.
@@ -142,11 +145,10 @@ public class Generator : MonoBehaviour
                 string[] scaleColl2D = f[2].Split(spl2, StringSplitOptions.RemoveEmptyEntries);
                 // The collider size from the file is scaled up by 4. For example, "0.5:0.25"
                 // becomes (2, 1).
-                tmp.scaleColl2D = new Vector2(float.Parse(scaleColl2D[0]) * 4f, float.Parse(scaleColl2D[1]) * 4f);
+                tmp.scaleColl2D = new Vector2(float.Parse(scaleColl2D[0], CultureInfo.InvariantCulture) * 4f, float.Parse(scaleColl2D[1], CultureInfo.InvariantCulture) * 4f);
                 string[] position2D = f[3].Split(spl2, StringSplitOptions.RemoveEmptyEntries);
-                // float.Parse uses the current culture, so the decimal separator in the file must
-                // match it.
-                tmp.position2D = new Vector2(float.Parse(position2D[0]), float.Parse(position2D[1]));
+                // The file's decimal separator is a dot, whatever the device's culture.
+                tmp.position2D = new Vector2(float.Parse(position2D[0], CultureInfo.InvariantCulture), float.Parse(position2D[1], CultureInfo.InvariantCulture));
                 string[] spl3 = new string[] {","};
                 string[] list_forms = f[1].Split(spl3, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string c_alias in list_forms)
@@ -933,7 +935,7 @@ public class Generator : MonoBehaviour
         }
         else if (not_identity && !not_rotate)
         {
-            if (StaticUserData.rotation <= 0)
+            if (StaticUserData.rotation == 0)
             {
                 Core.GetInstance().MissingRotations();
             }

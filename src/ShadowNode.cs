@@ -71,7 +71,7 @@ public class ShadowNode : MonoBehaviour {
 				     (map [nodeEl.map_pos_x, nodeEl.map_pos_y + 1].isLock == false) && (map [nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false)) ||
 				((nodeEl.map_pos_y < (Generator.GetInstance ().maxMapSizeY - 1)) && (nodeEl.map_pos_x == (Generator.GetInstance ().maxMapSizeX - 1)) &&
 				     (map [nodeEl.map_pos_x, nodeEl.map_pos_y + 1].isLock == false)) ||
-				(nodeEl.map_pos_y == (Generator.GetInstance ().maxMapSizeY - 1)) && nodeEl.map_pos_x > 0 &&
+				(nodeEl.map_pos_y == (Generator.GetInstance ().maxMapSizeY - 1)) && nodeEl.map_pos_x < (Generator.GetInstance ().maxMapSizeX - 1) &&
 				     (map [nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false)) {
 				// Inner corners show where both adjacent sides are open or at the border.
 				in_top_right_angle.enabled = true;
@@ -139,7 +139,11 @@ public class ShadowNode : MonoBehaviour {
 			// Нижний правый угол
 			if ((nodeEl.map_pos_y == 0) && (nodeEl.map_pos_x == (Generator.GetInstance ().maxMapSizeX - 1)) ||
 				((nodeEl.map_pos_y > 0) && (nodeEl.map_pos_x < (Generator.GetInstance ().maxMapSizeX - 1)) &&
-				     (map [nodeEl.map_pos_x, nodeEl.map_pos_y - 1].isLock == false) && (map [nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false))) {
+				     (map [nodeEl.map_pos_x, nodeEl.map_pos_y - 1].isLock == false) && (map [nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false)) ||
+				((nodeEl.map_pos_y > 0) && (nodeEl.map_pos_x == (Generator.GetInstance ().maxMapSizeX - 1)) &&
+				     (map [nodeEl.map_pos_x, nodeEl.map_pos_y - 1].isLock == false)) ||
+				(nodeEl.map_pos_y == 0) && nodeEl.map_pos_x < (Generator.GetInstance ().maxMapSizeX - 1) &&
+				    (map [nodeEl.map_pos_x + 1, nodeEl.map_pos_y].isLock == false)) {
 				in_bottom_right_angle.enabled = true;
 			}
 

@@ -43,6 +43,10 @@ public class SoundController : MonoBehaviour {
 	public void PlaySingle (SingleType _type){
 		switch (_type) {
 
+		case SingleType.EXPLOSION:
+			source.PlayOneShot (list_explosion_clips [Random.Range (0, list_explosion_clips.Count)]);
+			break;
+
 		case SingleType.MENU_CLICK:
 			source.PlayOneShot (menu_clip);
 			break;

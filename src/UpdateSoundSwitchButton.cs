@@ -27,6 +27,7 @@ public class UpdateSoundSwitchButton : MonoBehaviour {
 		} else {
 			AudioListener.volume = 1f;
 		}
+		PlayerPrefs.SetFloat ("AudioVolume", AudioListener.volume);
 		UpdateButton ();
 	}
 }
