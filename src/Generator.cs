@@ -509,23 +509,22 @@ public class Generator : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true if the shape fits somewhere on the board. Despite the names, x walks the rows
-    /// (y index) and y walks the columns. The anchor cell must be empty, and each FigurePos is an
-    /// offset from it that must stay inside 10x14 and land on a non-busy node.
+    /// Returns true if the shape fits somewhere on the board. The anchor cell must be empty, and
+    /// each FigurePos is an offset from it that must stay inside 10x14 and land on a non-busy node.
     /// </summary>
     public bool IsVerifyFigure(List<FigurePos> _listPosFigureElements)
     {
         bool someNotBusy = true;
-        for (int x = 0; x < maxMapSizeY; x ++)
+        for (int y = 0; y < maxMapSizeY; y ++)
         {
-            for (int y = 0; y < maxMapSizeX; y++)
+            for (int x = 0; x < maxMapSizeX; x++)
             {   
-                if (!mapNodes[y, x].isBusy)
+                if (!mapNodes[x, y].isBusy)
                 {
                     foreach (FigurePos fp_element in _listPosFigureElements)
                     {
-                        if (y + fp_element.x > maxMapSizeX - 1 || y + fp_element.x < 0 || x + fp_element.y < 0 ||
-                            x + fp_element.y > maxMapSizeY - 1)
+                        if (x + fp_element.x > maxMapSizeX - 1 || x + fp_element.x < 0 || y + fp_element.y < 0 ||
+                            y + fp_element.y > maxMapSizeY - 1)
                         {
                             // Any out-of-bounds or busy cell rejects this anchor. The flag is
                             // reset before the next anchor is tried.
@@ -533,7 +532,7 @@ public class Generator : MonoBehaviour
                             break;
                         }
 
-                        if (mapNodes[y + fp_element.x, x + fp_element.y].isBusy)
+                        if (mapNodes[x + fp_element.x, y + fp_element.y].isBusy)
                         {
                             someNotBusy = false;
                             break;
